@@ -438,16 +438,17 @@ public class CustomController : MonoBehaviour
             // the drop walk time to play before the win flow.
             Invoke("ShowCompleteDialog", 6);            
         }
-        if (isComplete)
+        if (isComplete && !isFinishedLevel)
         {
+            // isComplete stays set until ScoreController clears it 0.2 s later; isFinishedLevel keeps
+            // this to one frame, so OpenLevels goes up by one and the interstitial is requested once,
+            // and halts the countdown at the seconds the score is taken from.
+            isFinishedLevel = true;
             isVihecalStop = true;
             UnityEngine.GameObject.Find("Ad Controller").GetComponent<GoogleMobileAdsDemoScript>().ShowInterstitial();
             winDialog.SetActive(true);
             vihecal.GetComponent<RCCCarControllerV2>().enabled = false;
             Invoke("ScoreController", 0.2f);
-            // This runs on the same frame that isComplete is seen, before ScoreController clears
-            // it 0.2 s later, so on that frame OpenLevels goes up by one and the win dialog and
-            // interstitial are triggered.
             if (PlayerPrefs.GetInt("OpenLevels") <= LevelManager.Instance.LevelNumber + 1)
             {
                 Debug.Log("next Level Open");
@@ -600,9 +601,12 @@ public class CustomController : MonoBehaviour
             sec = (int)timer % 60;
             minsString = string.Empty + min;
             secString = string.Empty + sec;
-            if (sec < 10 && min == 0)
+            if (sec < 10)
             {
                 secString = "0" + secString;
+            }
+            if (sec < 10 && min == 0)
+            {
                 timeText.color = Color.red;
                 ScreenTimerGameObject.SetActive(true);
                 VideoButton.SetActive(true);
