@@ -5,6 +5,7 @@ using UnityEngine.UI;
 
 public class GameScene
 {
+    public const float FrameTime = 0.05f;
     public CustomController controller;
     public ExtraControls extraControls;
     public GameObject bus;
@@ -92,6 +93,19 @@ public class GameScene
         e.hornSound = MakeButton("Horn Button");
         e.hornSound.AddComponent<AudioSource>();
         return scene;
+    }
+
+    /// <summary>Steps frames of FrameTime until the seconds have been played.</summary>
+    public static void Run(float seconds)
+    {
+        for (float played = 0; played < seconds; played += FrameTime) Engine.Frame(FrameTime);
+    }
+
+    /// <summary>Puts the bus on the target and sends OnTriggerEnter with its Collider, as physics would.</summary>
+    public void DriveTo(GameObject target)
+    {
+        bus.transform.position = target.transform.position;
+        bus.SendMessage("OnTriggerEnter", target.GetComponent<Collider>());
     }
 
     static GameObject Make(string name, bool active = true, string tag = "Untagged", Transform parent = null)

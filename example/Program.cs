@@ -4,7 +4,6 @@ using UnityEngine;
 
 public static class Program
 {
-    const float FrameTime = 0.05f;
     static GameScene scene;
 
     public static void Main()
@@ -19,7 +18,7 @@ public static class Program
             Time = 100
         };
         scene = GameScene.Load(level, 0);
-        Play(FrameTime, "Level loaded");
+        Play(GameScene.FrameTime, "Level loaded");
         scene.controller.Steering();
         Play(3, "Steering chosen, driving");
 
@@ -42,14 +41,13 @@ public static class Program
 
     static void DriveTo(GameObject target, float seconds, string step)
     {
-        scene.bus.transform.position = target.transform.position;
-        scene.bus.SendMessage("OnTriggerEnter", target.GetComponent<Collider>());
+        scene.DriveTo(target);
         Play(seconds, step);
     }
 
     static void Play(float seconds, string step)
     {
-        for (float played = 0; played < seconds; played += FrameTime) Engine.Frame(FrameTime);
+        GameScene.Run(seconds);
         Show(step);
     }
 

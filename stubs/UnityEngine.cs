@@ -52,7 +52,6 @@ namespace UnityEngine
 
             foreach (Invocation call in invocations.Where(c => c.due <= Time.time).OrderBy(c => c.due).ToList())
             {
-                if (!invocations.Contains(call)) continue;
                 if (call.repeating) call.due += call.rate; else invocations.Remove(call);
                 if (Alive(call.target)) Call(call.target, call.method);
             }

@@ -6,7 +6,7 @@ using Xunit;
 
 public class GameTests
 {
-    const float FrameTime = 0.05f;
+    const float FrameTime = GameScene.FrameTime;
     GameScene scene;
     CustomController c;
     RCCCarControllerV2 car;
@@ -22,17 +22,6 @@ public class GameTests
         c = scene.controller;
         car = scene.bus.GetComponent<RCCCarControllerV2>();
         Engine.Frame(FrameTime);
-    }
-
-    static void Run(float seconds)
-    {
-        for (float played = 0; played < seconds; played += FrameTime) Engine.Frame(FrameTime);
-    }
-
-    void DriveTo(GameObject target)
-    {
-        scene.bus.transform.position = target.transform.position;
-        scene.bus.SendMessage("OnTriggerEnter", target.GetComponent<Collider>());
     }
 
     [Fact]
@@ -56,7 +45,7 @@ public class GameTests
     public void SteeringModeSetsTheCarFlagsAndRestartsTheClock(string mode, bool accelerometer, bool wheel)
     {
         Load(90, PickPosition.Position1);
-        Run(5);
+        GameScene.Run(5);
         typeof(CustomController).GetMethod(mode).Invoke(c, null);
         Assert.True(car.mobileController);
         Assert.Equal(accelerometer, car.useAccelerometerForSteer);
@@ -73,17 +62,17 @@ public class GameTests
         Assert.Equal("01 : 09", c.timeText.text);
         Assert.Equal(Color.white, c.timeText.color);
         Assert.False(c.ScreenTimerGameObject.activeSelf);
-        Run(60.5f);
+        GameScene.Run(60.5f);
         Assert.Equal("00 : 09", c.timeText.text);
         Assert.Equal(Color.red, c.timeText.color);
         Assert.Equal("  9", c.screenTimer.text);
         Assert.True(c.ScreenTimerGameObject.activeSelf && c.VideoButton.activeSelf);
-        Run(10);
+        GameScene.Run(10);
         Assert.True(c.VideoDialog.activeSelf);
         Assert.False(car.enabled);
         Assert.Equal(0, Time.timeScale);
         c.VideoDialog.SetActive(false);
-        Run(1);
+        GameScene.Run(1);
         Assert.False(c.VideoDialog.activeSelf);
     }
 
@@ -91,19 +80,19 @@ public class GameTests
     public void VideoAddsTwoMinutes()
     {
         Load(12, PickPosition.Position1);
-        Run(4);
+        GameScene.Run(4);
         Assert.True(c.VideoButton.activeSelf);
         c.video();
         Engine.Frame(FrameTime);
         Assert.Equal("02 : 07", c.timeText.text);
         Assert.Equal(Color.white, c.timeText.color);
         Assert.False(c.VideoButton.activeSelf);
-        Run(128);
+        GameScene.Run(128);
         Assert.True(c.VideoDialog.activeSelf);
         c.video();
         Assert.False(c.VideoDialog.activeSelf);
         Assert.True(car.enabled);
-        Run(1.5f);
+        GameScene.Run(1.5f);
         Assert.Equal("01 : 58", c.timeText.text);
     }
 
@@ -121,20 +110,20 @@ public class GameTests
     public void PauseFreezesTheClockAndThePickStopUntilResume()
     {
         Load(90, PickPosition.Position1);
-        DriveTo(c.PickTarget);
+        scene.DriveTo(c.PickTarget);
         Engine.Frame(FrameTime);
         c.paused();
         Assert.True(c.pauseDialog.activeSelf);
         Assert.False(car.enabled);
         string shown = c.timeText.text;
-        Run(10);
+        GameScene.Run(10);
         Assert.Equal(shown, c.timeText.text);
         Assert.Equal("0/3", c.passengers.text);
         c.Resume();
         Assert.False(c.pauseDialog.activeSelf);
         Assert.True(car.enabled);
         Assert.All(c.Names.Concat(c.Tick).Concat(c.Cross), o => Assert.False(o.activeSelf));
-        Run(7.5f);
+        GameScene.Run(7.5f);
         Assert.Equal("3/3", c.passengers.text);
     }
 
@@ -160,24 +149,24 @@ public class GameTests
     {
         Load(90, PickPosition.Position3, PickPosition.Position7);
         scene.bus.GetComponent<Rigidbody>().velocity = new Vector3(5, 0, 0);
-        DriveTo(c.PickTarget);
+        scene.DriveTo(c.PickTarget);
         Engine.Frame(FrameTime);
         Assert.Equal(Vector3.zero, scene.bus.GetComponent<Rigidbody>().velocity);
         Assert.False(car.enabled);
-        Run(3);
-        DriveTo(c.PickTarget);
-        Run(3.5f);
+        GameScene.Run(3);
+        scene.DriveTo(c.PickTarget);
+        GameScene.Run(3.5f);
         Assert.Equal("0/6", c.passengers.text);
-        Run(1);
+        GameScene.Run(1);
         Assert.Equal("3/6", c.passengers.text);
         Assert.Equal(new Vector3(1053.36f, 0, 445.57f), c.PickTarget.transform.position);
         Assert.Same(c.PickTarget.transform, GameObject.FindWithTag("passenger").transform.parent);
         Assert.True(car.enabled);
-        Run(3);
+        GameScene.Run(3);
         Assert.True(c.PickTarget.activeSelf);
 
-        DriveTo(c.PickTarget);
-        Run(7.5f);
+        scene.DriveTo(c.PickTarget);
+        GameScene.Run(7.5f);
         Assert.Equal("6/6", c.passengers.text);
         Assert.True(c.DestinationObject.activeSelf);
         Assert.False(c.PickTarget.activeSelf);
@@ -192,17 +181,17 @@ public class GameTests
         Load(100, PickPosition.Position1);
         PlayerPrefs.SetInt("OpenLevels", openLevels);
         PlayerPrefs.SetInt("YourTotalScore", 100);
-        DriveTo(c.PickTarget);
-        Run(7.5f);
-        DriveTo(c.DestinationObject);
+        scene.DriveTo(c.PickTarget);
+        GameScene.Run(7.5f);
+        scene.DriveTo(c.DestinationObject);
         Engine.Frame(FrameTime);
         Assert.All(c.dropPassengers, o => Assert.True(o.activeSelf));
         Assert.Null(GameObject.FindWithTag("DestinationPartical"));
-        Run(5.5f);
+        GameScene.Run(5.5f);
         Assert.False(c.winDialog.activeSelf);
         while (!c.winDialog.activeSelf) Engine.Frame(FrameTime);
         int score = 12 * int.Parse(c.timeText.text.Substring(5));
-        Run(30);
+        GameScene.Run(30);
         Assert.Equal(1, scene.ads.interstitialRequests);
         Assert.Equal(openLevelsAfter, PlayerPrefs.GetInt("OpenLevels"));
         Assert.Equal(" " + score, c.scoreText.text);
@@ -218,10 +207,10 @@ public class GameTests
         GameObject walker = c.dropPassengers[0];
         DropPassengers drop = walker.GetComponent<DropPassengers>();
         walker.SetActive(true);
-        Run(1);
+        GameScene.Run(1);
         Assert.Equal("walking", walker.GetComponent<Animator>().stateName);
         Assert.Equal(8, (drop.DropTarget.position - walker.transform.position).magnitude, 2);
-        Run(6);
+        GameScene.Run(6);
         Assert.Equal(drop.DropTarget.position, walker.transform.position);
     }
 
@@ -248,10 +237,10 @@ public class GameTests
         e.HornControls();
         Assert.True(e.hornSound.GetComponent<AudioSource>().isPlaying);
 
-        Run(0.75f);
+        GameScene.Run(0.75f);
         Assert.False(e.leftIndicator.GetComponent<Light>().enabled);
         Assert.True(e.reverseLight1.GetComponent<Light>().enabled);
-        Run(0.75f);
+        GameScene.Run(0.75f);
         Assert.True(e.rightIndicator.GetComponent<Light>().enabled);
         Assert.False(e.reverseLight2.GetComponent<Light>().enabled);
     }
