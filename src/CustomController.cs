@@ -517,6 +517,7 @@ public class CustomController : MonoBehaviour
             updatePassengers();
             PickTarget.SetActive(false);            
             isVihecalStop = false;
+            isVideoDialog = true;
             vihecal.GetComponent<RCCCarControllerV2>().enabled = true;
         }
         else

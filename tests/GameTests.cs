@@ -171,6 +171,8 @@ public class GameTests
         Assert.True(c.DestinationObject.activeSelf);
         Assert.False(c.PickTarget.activeSelf);
         Assert.True(car.enabled);
+        GameScene.Run(75);
+        Assert.True(c.VideoDialog.activeSelf);
     }
 
     [Theory]
