@@ -445,7 +445,7 @@ public class CustomController : MonoBehaviour
             // and halts the countdown at the seconds the score is taken from.
             isFinishedLevel = true;
             isVihecalStop = true;
-            UnityEngine.GameObject.Find("Ad Controller").GetComponent<GoogleMobileAdsDemoScript>().ShowInterstitial();
+            GameObject.Find("Ad Controller").GetComponent<GoogleMobileAdsDemoScript>().ShowInterstitial();
             winDialog.SetActive(true);
             vihecal.GetComponent<RCCCarControllerV2>().enabled = false;
             Invoke("ScoreController", 0.2f);
