@@ -611,10 +611,7 @@ public class CustomController : MonoBehaviour
                 timeText.color = Color.red;
                 ScreenTimerGameObject.SetActive(true);
                 VideoButton.SetActive(true);
-                // secString is zero-padded, so for example "07" parses back to 7 for the large
-                // timer display.
-                int Time = int.Parse(secString);
-                screenTimer.text = "  "+ Time;
+                screenTimer.text = "  " + sec;
                 Debug.Log("Time is :" + secString);
             }
             if (min < 10)
