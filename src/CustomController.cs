@@ -412,7 +412,7 @@ public class CustomController : MonoBehaviour
         // the controller is disabled.
         if(isVihecalStop)
         {
-            vihecal.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+            vihecal.GetComponent<Rigidbody>().velocity = Vector3.zero;
             vihecal.GetComponent<RCCCarControllerV2>().enabled = false;
         }
         if(isPassengerPicked)
@@ -600,8 +600,8 @@ public class CustomController : MonoBehaviour
         {
             min = (int)timer / 60;
             sec = (int)timer % 60;
-            minsString = string.Empty + min;
-            secString = string.Empty + sec;
+            minsString = min.ToString();
+            secString = sec.ToString();
             if (sec < 10)
             {
                 secString = "0" + secString;
